@@ -503,7 +503,7 @@ namespace TCPChecker
 			this.Invoke(new MethodInvoker(delegate()
 			{
 				listViewItemSorter = new ListViewItemComparer();
-				listViewItemSorter.ColumnModes = new ListViewItemComparer.ComparerMode[] {ListViewItemComparer.ComparerMode.String,
+				listViewItemSorter.ColumnModes = new ListViewItemComparer.ComparerMode[] {ListViewItemComparer.ComparerMode.String, ListViewItemComparer.ComparerMode.String, ListViewItemComparer.ComparerMode.String,
 					ListViewItemComparer.ComparerMode.Integer};
 				lvList.ListViewItemSorter = listViewItemSorter;
 				
