@@ -65,14 +65,21 @@ namespace TCPChecker
 
 		private void cmdConfig_Click(object sender, System.EventArgs e)
 		{
-			ConfigForm frm = new ConfigForm();
-			frm.ShowDialog(this);
+			using (ConfigForm frm = new ConfigForm())
+			{
+				frm.ShowDialog(this);
+			}
 		}
 
 		private void cmdAnalyze_Click(object sender, System.EventArgs e)
 		{
-			AnalyzeForm frm = new AnalyzeForm();
-			frm.ShowDialog(this);
+			using (AnalyzeForm frm = new AnalyzeForm())
+			{
+				// Under Mono, a form whose handle is made while it is shown raises Load before it
+				// knows its UI thread, and the loading thread's Invoke then runs on that thread.
+				IntPtr hWnd = frm.Handle;
+				frm.ShowDialog(this);
+			}
 		}
 
 		/// <summary>

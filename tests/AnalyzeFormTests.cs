@@ -49,6 +49,8 @@ namespace TCPChecker.Tests
 		static AnalyzeForm Open()
 		{
 			AnalyzeForm form = new AnalyzeForm();
+			// As MainForm.cmdAnalyze_Click does: the handle first, so that Load knows the UI thread.
+			IntPtr handle = form.Handle;
 			form.Show();
 			FormDriver.WaitLoaded(form, null);
 			return form;
