@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using NUnit.Framework;
 
 namespace TCPChecker.Tests
@@ -14,10 +15,13 @@ namespace TCPChecker.Tests
 			using (MainForm main = new MainForm())
 			{
 				main.Show();
+				Form configOwner = null;
+				Form analyzeOwner = null;
 				Assert.That(FormDriver.ClickAndClose<ConfigForm>(() => FormDriver.Click(main, "cmdConfig"),
-					dialog => true, dialog => Assert.That(dialog.Owner, Is.SameAs(main))), "設定");
+					dialog => true, dialog => configOwner = dialog.Owner), "設定");
 				Assert.That(FormDriver.ClickAndClose<AnalyzeForm>(() => FormDriver.Click(main, "cmdAnalyze"),
-					dialog => FormDriver.Loaded(dialog, null), dialog => Assert.That(dialog.Owner, Is.SameAs(main))), "ログ解析");
+					dialog => FormDriver.Loaded(dialog, null), dialog => analyzeOwner = dialog.Owner), "ログ解析");
+				Assert.That(new[] { configOwner, analyzeOwner }, Is.EqualTo(new[] { main, main }));
 			}
 		}
 	}
