@@ -409,8 +409,9 @@ namespace TCPChecker
 			// empty.
 			string strLogFileName = MainForm.curdir + "\\log\\" + strDate + strMonth + strDay + "_foreign.csv";
 			
+			System.IO.StreamReader cReader = null;
 			try {
-				System.IO.StreamReader cReader = new System.IO.StreamReader(strLogFileName, System.Text.Encoding.GetEncoding("utf-8"));
+				cReader = new System.IO.StreamReader(strLogFileName, System.Text.Encoding.GetEncoding("utf-8"));
 				string strLine;
 
 				MethodInvoker methodInvokerDelegate = null;
@@ -497,6 +498,11 @@ namespace TCPChecker
 			}
 			catch
 			{
+			}
+			finally
+			{
+				// Also closes the file after a short line or a read error.
+				if (cReader != null) cReader.Close();
 			}
 			
 			// The sort is applied even after a failed read. Column 3 holds the access count.

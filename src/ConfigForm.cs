@@ -54,10 +54,11 @@ namespace TCPChecker
 
 		private void cmdOK_Click(object sender, System.EventArgs e)
 		{
-			// int.Parse throws on empty or non-numeric text. If the second box fails, iTimer is
-			// already stored, the flags below are not, and the form stays open.
-			MainForm.iTimer= int.Parse(txtTimer.Text);
-			MainForm.iSynSentMax= int.Parse(txtSynSentMax.Text);
+			// Empty or non-numeric text in either box stores nothing, and the form stays open.
+			int iTimer, iSynSentMax;
+			if (!int.TryParse(txtTimer.Text, out iTimer) || !int.TryParse(txtSynSentMax.Text, out iSynSentMax)) { return; }
+			MainForm.iTimer= iTimer;
+			MainForm.iSynSentMax= iSynSentMax;
 			// Every flag is written back as 0 or 1, so a stored value other than 1 becomes 1 after
 			// OK.
 			if (chkDisp.Checked==true) { MainForm.iDisp=1; } else { MainForm.iDisp= 0; }

@@ -85,11 +85,11 @@ namespace TCPChecker.Tests
 		}
 
 		[Test]
-		public void OkWithAnEmptyBoxKeepsTheFormOpenAndWritesNoFlag()
+		public void OkWithAnEmptyBoxWritesNothingAndKeepsTheFormOpen()
 		{
 			Edit("");
-			Assert.Throws<FormatException>(() => FormDriver.Click(form, "cmdOK"));
-			Assert.That(MainForm.iSynSentMax, Is.EqualTo(5));
+			FormDriver.Click(form, "cmdOK");
+			Assert.That(new[] { MainForm.iTimer, MainForm.iSynSentMax }, Is.EqualTo(new[] { 30, 5 }));
 			Assert.That(Flags(), Is.EqualTo(new[] { 1, 0, 2, 0, 1, 0, 1 }));
 			Assert.That(form.Visible, Is.True);
 		}
