@@ -414,12 +414,8 @@ namespace TCPChecker
 				cReader = new System.IO.StreamReader(strLogFileName, System.Text.Encoding.GetEncoding("utf-8"));
 				string strLine;
 
-				MethodInvoker methodInvokerDelegate = null;
-	
 				while ((strLine = cReader.ReadLine()) !=null)
 				{
-					MethodInvoker methodInvokerDelegate1 = null;
-
 					string[] splitItems = strLine.Split(',');
 					// Fields 5, 9 and 10 of each CSV line become address, process and file name. A
 					// line with fewer than 11 fields throws, and the rest of the file is skipped.
@@ -464,33 +460,20 @@ namespace TCPChecker
 						iTemp++;
 						logitem[3] = iTemp.ToString();
 
-						if (methodInvokerDelegate1 == null )
-							methodInvokerDelegate1 =
-								delegate()
+						this.Invoke(new MethodInvoker(delegate()
 						{
-							// The delegate is rebuilt each line. It writes to row i, the index
-							// left by the search loop.
+							// Writes to row i, the index left by the search loop.
 							lvList.Items[i].SubItems[3].Text = logitem[3];
-						};
-
-						this.Invoke(methodInvokerDelegate1);
+						}));
 					}
 					else
 					{
-						// This delegate is created once per file and reused. It reads additem when
-						// it runs, so each call adds the values of the current line with a count
-						// of "1".
-						if (methodInvokerDelegate == null )
+						// Adds the values of the current line with a count of "1".
+						this.Invoke(new MethodInvoker(delegate()
 						{
-							methodInvokerDelegate =
-								delegate()
-							{
-								additem[3] = "1";
-								lvList.Items.Add(new ListViewItem(additem));
-							};
-						}
-
-						this.Invoke(methodInvokerDelegate);
+							additem[3] = "1";
+							lvList.Items.Add(new ListViewItem(additem));
+						}));
 					}
 				}
 
