@@ -476,8 +476,6 @@ namespace TCPChecker
 						}));
 					}
 				}
-
-				cReader.Close();
 			}
 			catch
 			{
